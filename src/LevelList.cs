@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public partial class LevelList {
+    private List<int [,]> levelList;
+
+    public LevelList() {
+        adjustLevel();
+    }
+
+    public void adjustLevel() {
+        // A fresh list is made, so calling this again drops grids from an earlier mode.
+        levelList = new List<int [,]>();
+        Debug.Log(PlayerPrefs.GetInt("mode"));
+        // Only modes 0 to 3 add levels; any other stored value, including the default 0 when no
+        // key exists, leaves the list empty.
+        switch(PlayerPrefs.GetInt("mode")) {
+            case 0:
+                addEasyLevels();
+                break;
+            case 1:
+                addMediumLevels();
+                break;
+            case 2:
+                addHardLevels();
+                break;
+            case 3:
+                addBonusLevels();
+                break;
+        }
+    }
+}
