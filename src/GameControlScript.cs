@@ -52,7 +52,7 @@ public class GameControlScript : MonoBehaviour {
 		}
 
 		//set level-display
-		int levelNumber = PlayerPrefs.GetInt("level");
+		int levelNumber = PlayerPrefs.GetInt("level")+1;
 		GameObject.Find("LevelDisplay").GetComponent<TextMesh>().text = ""+levelNumber;
 		int mode = PlayerPrefs.GetInt("mode");
 
@@ -297,6 +297,7 @@ public class GameControlScript : MonoBehaviour {
 						int score = PlayerPrefs.GetInt ("puzzleScore", 0);
 						score++;
 						PlayerPrefs.SetInt ("puzzleScore", score);
+						submitScore (score);
 						PlayerPrefs.SetInt (mode,lastSolvedLevel+1);
 					}
 					PlayerPrefs.SetInt ("level",currentLevel+1);

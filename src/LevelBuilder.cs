@@ -29,9 +29,8 @@ public class LevelBuilder : MonoBehaviour {
 		int levelnumber = PlayerPrefs.GetInt ("level", 1);
 		if(levelnumber==-1){
 			PlayerPrefs.DeleteAll();
-			// Arguments go in (max, min, height, width) while createField expects (height, width,
-			// min, max), so this gives a 7x4 field with shapes sized 5 to 3.
-			level = lvltest.createField (max,min,height,width);
+			// A 5x3 field with shapes sized 4 to 7.
+			level = lvltest.createField (height,width,min,max);
 		}else{
 			level = new LevelList().getLevelList()[levelnumber];
 		}

@@ -29,4 +29,12 @@ public partial class LevelList {
                 break;
         }
     }
+
+	/// <summary>
+	/// The getter hands out this list itself, so callers share and can change it.
+	/// </summary>
+	public List<int[,]> getLevelList()
+	{
+		return levelList;
+	}
 }

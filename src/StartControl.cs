@@ -58,6 +58,7 @@ public class StartControl : MonoBehaviour {
 
 		int appStarts = PlayerPrefs.GetInt("appStarts",0);
 		appStarts++;
+		PlayerPrefs.SetInt("appStarts",appStarts);
 
 		// The like offer appears only when the incremented start count is exactly 4 and the page
 		// has not been liked.
