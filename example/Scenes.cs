@@ -206,14 +206,14 @@ public static class Scenes {
 		script.block = sprite("block", script.dialogBox, 0, 0).GetComponent<SpriteRenderer>();
 		script.messageText = text("message", script.dialogBox, 0, 1, "").GetComponent<TextMesh>();
 		script.blinker = sprite("blinker", g.transform, 0, 0).GetComponent<SpriteRenderer>();
-		script.positiveButton = button(positive, script.dialogBox, negative == null ? 0 : -1, -1, 1.6f, 0.8f);
+		script.positiveButton = button(positive, script.dialogBox, negative == null ? 0 : -1, -2, 1.6f, 0.8f);
 		text("Text", script.positiveButton.transform, 0, 0, "");
 		if (negative == null) {
-			script.negativeButton = sprite("hiddenButton", g.transform, 0, -1);
+			script.negativeButton = sprite("hiddenButton", g.transform, 0, -2);
 			script.negativeButton.renderer.enabled = false;
 			text("Text", script.negativeButton.transform, 0, 0, "").GetComponent<MeshRenderer>().enabled = false;
 		} else {
-			script.negativeButton = button(negative, script.dialogBox, 1, -1, 1.6f, 0.8f);
+			script.negativeButton = button(negative, script.dialogBox, 1, -2, 1.6f, 0.8f);
 			text("Text", script.negativeButton.transform, 0, 0, "");
 		}
 		return g;

@@ -44,8 +44,10 @@ public class OptionsTests : GameTest {
 		DialogScript credits = find("CreditsDialog").GetComponent<DialogScript>();
 		Assert.True(credits.isShown);
 		Assert.Equal("created by \npuzzlestudio.example", credits.messageText.text);
-		play("tap back3");
+		play("tap back3", "tap sound0");
 		Assert.Equal("optionScene", scene);
+		Assert.True(credits.isShown);
+		Assert.Equal(-99, pref("soundEnabled"));
 		play("tap okButton");
 		Assert.False(credits.isShown);
 	}
