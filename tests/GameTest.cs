@@ -41,9 +41,15 @@ public abstract class GameTest : IDisposable {
 
 	/// <summary>Runs the player's commands and returns what they printed.</summary>
 	protected string play(params string[] commands) {
+		return printedBy(() => {
+			foreach (string command in commands)
+				Player.run(command);
+		});
+	}
+
+	protected string printedBy(Action action) {
 		int from = output.GetStringBuilder().Length;
-		foreach (string command in commands)
-			Player.run(command);
+		action();
 		return output.ToString().Substring(from);
 	}
 

@@ -68,20 +68,18 @@ public class PuzzleTests : GameTest {
 		Assert.Equal(new LevelList().getLevelList()[4], level);
 		Assert.Equal("5", find("LevelDisplay").GetComponent<TextMesh>().text);
 		Assert.Equal("82,193,58,255", ((Color32)find("barBackground").renderer.material.color).ToString());
-		GameObject[] fields = GameObject.FindGameObjectsWithTag("field");
-		Assert.Equal(level.Length, fields.Length);
+		Assert.Equal(level.Length, GameObject.FindGameObjectsWithTag("field").Length);
 		Assert.Equal("255,198,62,255", ((Color32)shape(1)[0].renderer.material.color).ToString());
 		GameObject[] borders = GameObject.FindGameObjectsWithTag("border");
 		foreach (int label in labels) {
 			GameObject[] fragments = shape(label);
 			Assert.Equal(level.Cast<int>().Count(c => c == label), fragments.Length);
-			Vector3 shift = fragments[0].transform.position - fields[Array.IndexOf(level.Cast<int>().ToArray(), label)].transform.position;
-			int k = 0;
-			for (int cell = 0; cell < level.Length; cell++)
-				if (level.Cast<int>().ElementAt(cell) == label) {
-					Vector3 moved = fragments[k++].transform.position - fields[cell].transform.position;
-					Assert.True(Math.Abs(moved.x - shift.x) < 1e-4 && Math.Abs(moved.y - shift.y) < 1e-4);
-				}
+			Vector3[] places = targets(label);
+			Vector3 shift = fragments[0].transform.position - places[0];
+			for (int k = 0; k < fragments.Length; k++) {
+				Vector3 moved = fragments[k].transform.position - places[k];
+				Assert.True(Math.Abs(moved.x - shift.x) < 1e-4 && Math.Abs(moved.y - shift.y) < 1e-4);
+			}
 			foreach (GameObject fragment in fragments) {
 				Assert.True(fragment.renderer.enabled);
 				Assert.DoesNotContain(borders, b => b.GetComponent<Collider2D>().OverlapPoint(fragment.transform.position));
@@ -127,13 +125,7 @@ public class PuzzleTests : GameTest {
 		Assert.Equal("gameScene", scene);
 		Assert.Equal("2", find("LevelDisplay").GetComponent<TextMesh>().text);
 		Assert.Equal(new LevelList().getLevelList()[1], level);
-		Assert.Contains("solver 11", play("wait 0") + board());
-	}
-
-	string board() {
-		int from = output.GetStringBuilder().Length;
-		PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
-		return output.ToString().Substring(from);
+		Assert.Contains("solver 11", printedBy(() => PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID")));
 	}
 
 	[Fact]
