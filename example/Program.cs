@@ -12,17 +12,18 @@ public static class Player {
 
 	static readonly CultureInfo invariant = CultureInfo.InvariantCulture;
 
-	public static void Main() {
-		start();
+	/// <summary>Starts in the scene that the one argument names, as the editor plays the scene that is open.</summary>
+	public static void Main(string[] args) {
+		start(args.Length > 0 ? args[0] : "startScene");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 			run(line);
 	}
 
-	/// <summary>Registers the scenes, loads startScene and lets its animations finish.</summary>
-	public static void start() {
+	/// <summary>Registers the scenes, loads the given one and lets its animations finish.</summary>
+	public static void start(string sceneName) {
 		Scenes.register();
-		Engine.LoadScene("startScene");
+		Engine.LoadScene(sceneName);
 		settle();
 	}
 

@@ -36,7 +36,7 @@ public abstract class GameTest : IDisposable {
 	protected void start(params (string key, int value)[] prefs) {
 		foreach ((string key, int value) in prefs)
 			PlayerPrefs.SetInt(key, value);
-		Player.start();
+		Player.start("startScene");
 	}
 
 	/// <summary>Runs the player's commands and returns what they printed.</summary>

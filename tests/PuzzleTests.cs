@@ -165,9 +165,10 @@ public class PuzzleTests : GameTest {
 
 	[Fact]
 	public void storedLevelMinusOneWipesThePrefsAndPlaysARandomField() {
-		start(("level", -1), ("puzzleScore", 40));
-		Engine.LoadScene("gameScene");
-		play("wait 1");
+		PlayerPrefs.SetInt("level", -1);
+		PlayerPrefs.SetInt("puzzleScore", 40);
+		Console.SetIn(new System.IO.StringReader(""));
+		Player.Main(new[] { "gameScene" });
 		Assert.Equal(-99, pref("puzzleScore"));
 		Assert.Equal(5, level.GetLength(0));
 		Assert.Equal(3, level.GetLength(1));
