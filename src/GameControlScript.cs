@@ -188,11 +188,11 @@ public class GameControlScript : MonoBehaviour {
 			}
 		}
 		
-		//for editor
-		if(Input.GetMouseButtonDown(0)){
+		//for editor; on Android each touch is reported as the mouse too, and was handled above
+		if(Application.platform != RuntimePlatform.Android && Input.GetMouseButtonDown(0)){
 			CheckTouch(Input.mousePosition,"began");			
 		}
-		if(Input.GetMouseButtonUp(0)){
+		if(Application.platform != RuntimePlatform.Android && Input.GetMouseButtonUp(0)){
 			CheckTouch(Input.mousePosition,"ended");
 		}
 	}

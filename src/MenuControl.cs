@@ -195,8 +195,8 @@ public class MenuControl : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// Touches are only read on Android. Mouse events below work on every platform, so each
-		// press goes through CheckTouch as "began" and "ended".
+		// Touches are read on Android, the mouse elsewhere: Unity reports each touch as the mouse
+		// too, so each press goes through CheckTouch once as "began" and once as "ended".
 		if (Application.platform == RuntimePlatform.Android && Input.touchCount > 0) {
 			for (int i = 0; i < Input.touchCount; i++ ){
 				if (Input.GetTouch(i).phase == TouchPhase.Began){
@@ -208,9 +208,9 @@ public class MenuControl : MonoBehaviour {
 			}
 		}
 		
-		if(Input.GetMouseButtonDown(0))
+		if(Application.platform != RuntimePlatform.Android && Input.GetMouseButtonDown(0))
 		{CheckTouch(Input.mousePosition, "began");}
-		if(Input.GetMouseButtonUp(0))
+		if(Application.platform != RuntimePlatform.Android && Input.GetMouseButtonUp(0))
 		{CheckTouch(Input.mousePosition, "ended");}
 	}
 

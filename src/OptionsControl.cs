@@ -76,9 +76,9 @@ public class OptionsControl : MonoBehaviour {
 			}
 		}
 		
-		if(Input.GetMouseButtonDown(0))
+		if(Application.platform != RuntimePlatform.Android && Input.GetMouseButtonDown(0))
 		{CheckTouch(Input.mousePosition, "began");}
-		if(Input.GetMouseButtonUp(0))
+		if(Application.platform != RuntimePlatform.Android && Input.GetMouseButtonUp(0))
 		{CheckTouch(Input.mousePosition, "ended");}
 	}
 

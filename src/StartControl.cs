@@ -127,10 +127,10 @@ public class StartControl : MonoBehaviour {
 			
 		}
 
-		if (Input.GetMouseButtonDown(0)) {
+		if (Application.platform != RuntimePlatform.Android && Input.GetMouseButtonDown(0)) {
 			CheckTouch(Input.mousePosition,"began");
 		}
-		if (Input.GetMouseButtonUp(0)) {
+		if (Application.platform != RuntimePlatform.Android && Input.GetMouseButtonUp(0)) {
 			CheckTouch(Input.mousePosition,"ended");
 		}
 		

@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable {
 		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefsFile);
 		Environment.SetEnvironmentVariable("PLAY_GAMES_ACCOUNT", null);
 		Engine.output = output;
+		Engine.platform = RuntimePlatform.LinuxPlayer;
 		Scenes.register();
 	}
 
@@ -44,6 +45,19 @@ public abstract class GameTest : IDisposable {
 		return printedBy(() => {
 			foreach (string command in commands)
 				Player.run(command);
+		});
+	}
+
+	/// <summary>Taps the object with a finger on an Android phone, and returns what that printed.</summary>
+	protected string touch(GameObject target) {
+		Engine.platform = RuntimePlatform.Android;
+		Vector2 at = target.transform.position;
+		return printedBy(() => {
+			Engine.Touch(at, TouchPhase.Began);
+			Engine.RunFrame();
+			Engine.Touch(at, TouchPhase.Ended);
+			Engine.RunFrame();
+			Player.run("wait 2");
 		});
 	}
 

@@ -60,4 +60,12 @@ public class LevelPickerTests : GameTest {
 		play("tap easy0", "tap icon_menu");
 		Assert.Equal("startScene", scene);
 	}
+
+	[Fact]
+	public void aTouchOnNextOnAnAndroidPhoneTurnsOnePage() {
+		start();
+		play("tap easy0");
+		touch(find("next"));
+		Assert.Equal("2/16", find("PageText").GetComponent<TextMesh>().text);
+	}
 }

@@ -60,4 +60,11 @@ public class OptionsTests : GameTest {
 		play("tap back3");
 		Assert.Equal("startScene", scene);
 	}
+
+	[Fact]
+	public void aTouchOnSoundOnAnAndroidPhoneTurnsTheSoundOffWithOneClick() {
+		startOptions();
+		Assert.Single(touch(find("sound0")).Split('\n'), "sound button");
+		Assert.Equal(0, pref("soundEnabled"));
+	}
 }

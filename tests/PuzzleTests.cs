@@ -176,4 +176,11 @@ public class PuzzleTests : GameTest {
 		solve();
 		Assert.Equal(1, pref("puzzleScore"));
 	}
+
+	[Fact]
+	public void aTouchOnAShapeOnAnAndroidPhoneSelectsItOnce() {
+		startLevel("easy0", 1);
+		GameObject fragment = Array.Find(shape(1), f => Physics2D.OverlapPoint(f.transform.position) == f.collider2D);
+		Assert.Single(touch(fragment).Split('\n'), "sound select");
+	}
 }

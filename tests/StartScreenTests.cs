@@ -104,4 +104,11 @@ public class StartScreenTests : GameTest {
 		play("tap icon_options");
 		Assert.Equal("optionScene", scene);
 	}
+
+	[Fact]
+	public void aTouchOnAnAndroidPhoneOpensTheGoogleDialogWithOneClick() {
+		start();
+		Assert.Single(touch(find("google_icon")).Split('\n'), "sound button");
+		Assert.True(find("GoogleDialog").GetComponent<DialogScript>().isShown);
+	}
 }

@@ -1,7 +1,8 @@
 // Stand-in for Unity: not the engine, only what the game's scripts call of it. Box colliders are
 // axis-aligned boxes at their transform's position, scaled by its localScale; the camera is
-// orthographic and the mouse is the only input.
+// orthographic; the input is the mouse, and on Android the touches, which Unity reports as the mouse too.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -83,14 +84,14 @@ namespace UnityEngine
 	public static class Input
 	{
 		static bool held, pressed, released;
+		static readonly List<Touch> touches = new List<Touch>();
 
 		public static Vector3 mousePosition { get; private set; }
-		public static int touchCount => 0;
+		public static int touchCount => touches.Count;
 
-		/// <summary>There are no touches here: Application.platform is not Android.</summary>
 		public static Touch GetTouch(int index)
 		{
-			throw new ArgumentException("Index out of bounds.");
+			return touches[index];
 		}
 
 		public static bool GetMouseButtonDown(int button)
@@ -111,9 +112,17 @@ namespace UnityEngine
 			held = buttonDown;
 		}
 
+		/// <summary>A finger for this frame, reported as the mouse as well, as Unity does by default.</summary>
+		internal static void touch(Vector3 screenPoint, TouchPhase phase)
+		{
+			touches.Add(new Touch { phase = phase, position = screenPoint });
+			move(screenPoint, phase == TouchPhase.Began);
+		}
+
 		internal static void endFrame()
 		{
 			pressed = released = false;
+			touches.Clear();
 		}
 	}
 }
