@@ -90,7 +90,7 @@ public class GameControlScript : MonoBehaviour {
 			objectsToMove=GameObject.FindGameObjectsWithTag("shape"+i);
 			
 			//shuffling
-			
+			tries = 0;
 			do{
 				tries++;
 				counter++;
@@ -123,11 +123,11 @@ public class GameControlScript : MonoBehaviour {
 						objectsToMove[j].transform.position = new Vector3(objectsToMove[j].transform.position.x-y,objectsToMove[j].transform.position.y-x, -i);
 					}
 				}
-			}while(!allowRandomPosition && tries <1000);
+			}while(!allowRandomPosition && tries <100);
 
 			//something went wrong - start from beginning
 
-			if(tries == 100 && innerTries < 5){
+			if(!allowRandomPosition && innerTries < 5){
 				print("abgebrochen");
 				i = 0;
 				tries = 0;
