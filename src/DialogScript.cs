@@ -132,5 +132,6 @@ public class DialogScript : MonoBehaviour
 			o.transform.renderer.material.color = newColor;
 			yield return null;
 		}
+		o.transform.renderer.material.color = new Color(1.0f, 1.0f, 1.0f, aValue);
 	}
 }

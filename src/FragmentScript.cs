@@ -59,5 +59,6 @@ public class FragmentScript : MonoBehaviour {
 			o.transform.renderer.material.color = newColor;
 			yield return null;
 		}
+		o.transform.renderer.material.color = new Color(1, 1, 1, aValue);
 	}
 }

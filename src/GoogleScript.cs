@@ -36,6 +36,7 @@ public class GoogleScript : MonoBehaviour {
 					signOutButton.GetComponent<SpriteRenderer>().renderer.enabled=true;
 					signOutButton.GetComponent<Collider2D>().enabled=true;
 					signInButton.GetComponent<SpriteRenderer>().renderer.enabled=false;
+					signInButton.GetComponent<Collider2D>().enabled=false;
 				}
 			} else {
 				print("login failed");

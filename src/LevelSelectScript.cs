@@ -77,5 +77,6 @@ public class LevelSelectScript : MonoBehaviour {
 			o.transform.renderer.material.color = newColor;
 			yield return null;
 		}
+		o.transform.renderer.material.color = new Color(1, 1, 1, aValue);
 	}
 }
