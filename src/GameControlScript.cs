@@ -81,7 +81,7 @@ public class GameControlScript : MonoBehaviour {
 		bool allowRandomPosition;
 		int counter = 0;
 		int tries = 0;
-		int innerTries = 0;
+		int restarts = 0;
 
 		//goes throug all Objects from shape1 to shape17
 		for (int i = 1; i < 18; i++) {
@@ -95,14 +95,12 @@ public class GameControlScript : MonoBehaviour {
 				tries++;
 				counter++;
 				allowRandomPosition = true;
-				x=UnityEngine.Random.Range(-6f,3f);
-				y=UnityEngine.Random.Range(-2f,2f);
+				y=UnityEngine.Random.Range(-6f,3f);
+				x=UnityEngine.Random.Range(-2f,2f);
 				for(int j=0;j<objectsToMove.Length;j++){
-					// The random x is added to the y coordinate and the random y to x, so the
-					// horizontal shift spans -2..2 and the vertical -6..3; z is set to -i so later
+					// The horizontal shift spans -2..2 and the vertical -6..3; z is set to -i so later
 					// shapes sit in front.
-					Vector3 newPosition = new Vector3 (objectsToMove[j].transform.position.x+y, objectsToMove[j].transform.position.y+x, -i);
-					objectsToMove[j].transform.position = newPosition;
+					objectsToMove[j].transform.position = new Vector3 (objectsToMove[j].transform.position.x+x, objectsToMove[j].transform.position.y+y, -i);
 				}
 				
 				// Colliders are enlarged while testing so shuffled pieces keep a gap between each
@@ -116,24 +114,24 @@ public class GameControlScript : MonoBehaviour {
 					allowRandomPosition=false;
 				}
 				
-				// A rejected offset is undone by subtracting the same swapped values, returning
+				// A rejected offset is undone by subtracting the same values, returning
 				// the pieces to where they started before the next try.
 				if(!allowRandomPosition){
 					for(int j=0;j<objectsToMove.Length;j++){
-						objectsToMove[j].transform.position = new Vector3(objectsToMove[j].transform.position.x-y,objectsToMove[j].transform.position.y-x, -i);
+						objectsToMove[j].transform.position = new Vector3(objectsToMove[j].transform.position.x-x,objectsToMove[j].transform.position.y-y, -i);
 					}
 				}
 			}while(!allowRandomPosition && tries <100);
 
 			//something went wrong - start from beginning
 
-			if(!allowRandomPosition && innerTries < 5){
+			if(!allowRandomPosition && restarts < 5){
 				print("abgebrochen");
 				i = 0;
 				tries = 0;
-				innerTries++;
+				restarts++;
 			}
-			if(innerTries == 5){
+			if(restarts == 5){
 				print("ganz abgebrochen");
 			}
 
