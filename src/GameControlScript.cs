@@ -274,29 +274,29 @@ public class GameControlScript : MonoBehaviour {
 			
 			if (isGameOver ()) {
 				StartCoroutine ("hideField");
-				int lastSolvedLevel;
-				string mode = "";
+				int unlockedLevels;
+				string unlockedLevelsKey = "";
 				switch(PlayerPrefs.GetInt("mode")){
-				case 0 : mode = "unlockedEasyLevels";break;
-				case 1 : mode = "unlockedMediumLevels";break;
-				case 2 : mode = "unlockedHardLevels";break;
-				case 3 : mode = "unlockedBonusLevels";break;
+				case 0 : unlockedLevelsKey = "unlockedEasyLevels";break;
+				case 1 : unlockedLevelsKey = "unlockedMediumLevels";break;
+				case 2 : unlockedLevelsKey = "unlockedHardLevels";break;
+				case 3 : unlockedLevelsKey = "unlockedBonusLevels";break;
 				}
 				currentLevel = PlayerPrefs.GetInt ("level",0);
 				// The unlocked count defaults to 1, so with level 0 a first solve matches
-				// lastSolvedLevel - 1 and unlocks level 2's slot.
-				lastSolvedLevel = PlayerPrefs.GetInt (mode,1);
-				print ("current level " + PlayerPrefs.GetInt ("level") + "maxunlocked:" + lastSolvedLevel);
+				// unlockedLevels - 1 and unlocks level 2's slot.
+				unlockedLevels = PlayerPrefs.GetInt (unlockedLevelsKey,1);
+				print ("current level " + PlayerPrefs.GetInt ("level") + "maxunlocked:" + unlockedLevels);
 				// At 399 unlocked the game goes to the menu instead of advancing.
-				if (lastSolvedLevel < 399) {
+				if (unlockedLevels < 399) {
 					// Score and unlocks grow only when solving the newest unlocked level;
 					// replaying an earlier one just advances "level".
-					if (currentLevel == lastSolvedLevel -1) {
+					if (currentLevel == unlockedLevels -1) {
 						int score = PlayerPrefs.GetInt ("puzzleScore", 0);
 						score++;
 						PlayerPrefs.SetInt ("puzzleScore", score);
 						submitScore (score);
-						PlayerPrefs.SetInt (mode,lastSolvedLevel+1);
+						PlayerPrefs.SetInt (unlockedLevelsKey,unlockedLevels+1);
 					}
 					PlayerPrefs.SetInt ("level",currentLevel+1);
 					StartCoroutine (loadNextLevelAfterDelay ());
