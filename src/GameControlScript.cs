@@ -58,10 +58,10 @@ public class GameControlScript : MonoBehaviour {
 
 		//set color bar
 		switch(mode){
-		case 0: BAR_COLOR= EASY_COLOR;break;
-		case 1: BAR_COLOR= MEDIUM_COLOR;break;
-		case 2: BAR_COLOR= HARD_COLOR;break;
-		case 3: BAR_COLOR= BONUS_COLOR;break;
+		case (int)Mode.easy: BAR_COLOR= EASY_COLOR;break;
+		case (int)Mode.medium: BAR_COLOR= MEDIUM_COLOR;break;
+		case (int)Mode.hard: BAR_COLOR= HARD_COLOR;break;
+		case (int)Mode.bonus: BAR_COLOR= BONUS_COLOR;break;
 		}
 		GameObject.Find("barBackground").renderer.material.color = BAR_COLOR;
 
@@ -277,10 +277,10 @@ public class GameControlScript : MonoBehaviour {
 				int unlockedLevels;
 				string unlockedLevelsKey = "";
 				switch(PlayerPrefs.GetInt("mode")){
-				case 0 : unlockedLevelsKey = "unlockedEasyLevels";break;
-				case 1 : unlockedLevelsKey = "unlockedMediumLevels";break;
-				case 2 : unlockedLevelsKey = "unlockedHardLevels";break;
-				case 3 : unlockedLevelsKey = "unlockedBonusLevels";break;
+				case (int)Mode.easy : unlockedLevelsKey = "unlockedEasyLevels";break;
+				case (int)Mode.medium : unlockedLevelsKey = "unlockedMediumLevels";break;
+				case (int)Mode.hard : unlockedLevelsKey = "unlockedHardLevels";break;
+				case (int)Mode.bonus : unlockedLevelsKey = "unlockedBonusLevels";break;
 				}
 				currentLevel = PlayerPrefs.GetInt ("level",0);
 				// The unlocked count defaults to 1, so with level 0 a first solve matches

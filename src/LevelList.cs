@@ -15,16 +15,16 @@ public partial class LevelList {
         // Only modes 0 to 3 add levels; any other stored value, including the default 0 when no
         // key exists, leaves the list empty.
         switch(PlayerPrefs.GetInt("mode")) {
-            case 0:
+            case (int)Mode.easy:
                 addEasyLevels();
                 break;
-            case 1:
+            case (int)Mode.medium:
                 addMediumLevels();
                 break;
-            case 2:
+            case (int)Mode.hard:
                 addHardLevels();
                 break;
-            case 3:
+            case (int)Mode.bonus:
                 addBonusLevels();
                 break;
         }

@@ -169,7 +169,7 @@ public class StartControl : MonoBehaviour {
 
 					case "easy0":
 
-						PlayerPrefs.SetInt("mode",0);
+						PlayerPrefs.SetInt("mode",(int)Mode.easy);
 						StartCoroutine(playHideAnimation());
 						// Both coroutines start together, so the scene loads on a fixed timer and
 						// does not wait for the hide animation to finish.
@@ -178,14 +178,14 @@ public class StartControl : MonoBehaviour {
 
 					case "medium1":
 
-						PlayerPrefs.SetInt("mode",1);
+						PlayerPrefs.SetInt("mode",(int)Mode.medium);
 						StartCoroutine(playHideAnimation());
 						StartCoroutine(loadLevelAfterDelay("menuScene"));
 						break;
 
 					case "hard2":
 
-						PlayerPrefs.SetInt("mode",2);
+						PlayerPrefs.SetInt("mode",(int)Mode.hard);
 						StartCoroutine(playHideAnimation());
 						StartCoroutine(loadLevelAfterDelay("menuScene"));
 						break;
@@ -193,7 +193,7 @@ public class StartControl : MonoBehaviour {
 						// Bonus mode needs at least 250 puzzle points. Otherwise the dialog shows
 						// the player's current total.
 						if (PlayerPrefs.GetInt("puzzleScore",0)>=UNLOCKED_REQUIREMENT) {
-							PlayerPrefs.SetInt("mode",3);
+							PlayerPrefs.SetInt("mode",(int)Mode.bonus);
 							StartCoroutine(playHideAnimation());
 
 							StartCoroutine(loadLevelAfterDelay("menuScene"));
