@@ -309,8 +309,7 @@ public class GameControlScript : MonoBehaviour {
 	}
 
 	IEnumerator loadNextLevelAfterDelay(){
-		float delay = 1.5f;
-		yield return new WaitForSeconds (delay);
+		yield return new WaitForSeconds (1.5f);
 		Application.LoadLevel(Application.loadedLevel);
 	}
 

@@ -60,10 +60,10 @@ public class LevelBuilder : MonoBehaviour {
 				// Colour is set on the prefab before Instantiate, so the copy takes that piece's
 				// colour; values must stay within 0..15.
 				sS.color = colors[colorOfItem];
-				shape = (GameObject)Instantiate(fragment,new Vector2((float)j*blockWidth +positionY,-(float)i*blockWidth + positionZ),Quaternion.identity);
+				shape = (GameObject)Instantiate(fragment,new Vector2(j*blockWidth +positionY,-i*blockWidth + positionZ),Quaternion.identity);
 				// The tag groups every cell with the same value into one draggable shape.
 				shape.tag = "shape"+colorOfItem;
-				fieldblock = (GameObject)Instantiate(field,new Vector2((float)j*blockWidth + positionY,-(float)i*blockWidth + positionZ),Quaternion.identity);
+				fieldblock = (GameObject)Instantiate(field,new Vector2(j*blockWidth + positionY,-i*blockWidth + positionZ),Quaternion.identity);
 				sS.color = new Color32(225, 225, 225, 255);
 				fieldblock.transform.Find("block").GetComponent<SpriteRenderer>().sortingOrder = -1000;
 			}

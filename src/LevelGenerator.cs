@@ -131,7 +131,7 @@ public class LevelGenerator {
 		if (x >= width || x < 0 || y >= height || y < 0) {
 			return false;
 		}
-		return field [y, x] == 0 ? true : false;
+		return field [y, x] == 0;
 	}
 		
 	private int[] findNextEmptyPosition(){
@@ -147,8 +147,7 @@ public class LevelGenerator {
 		
 	private int randomNumber(int min, int max){
 		// Random.Range with ints excludes the upper bound, so max+1 makes the result include max.
-		int randomNumber = Random.Range (min, max+1);
-		return  randomNumber;
+		return Random.Range (min, max+1);
 	}
 		
 }

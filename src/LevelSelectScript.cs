@@ -32,9 +32,7 @@ public class LevelSelectScript : MonoBehaviour {
 
 	public void blinkIn()
 	{
-		var value = 0.5f;
-		var time = 0.3f;
-		StartCoroutine (FadeTo (value,time,blinker));
+		StartCoroutine (FadeTo (0.5f,0.3f,blinker));
 	}
 
 	public void blinkOut()
@@ -44,17 +42,13 @@ public class LevelSelectScript : MonoBehaviour {
 		// Resetting to opaque white first makes every blink fade from alpha 1 down to 0 over half
 		// a second.
 		blinker.transform.renderer.material.color = Color.white;
-		var value = 0.0f;
-		var time = 0.5f;
-		StartCoroutine (FadeTo (value,time,blinker));
+		StartCoroutine (FadeTo (0.0f,0.5f,blinker));
 	}
 
 	public void hideAnimation()
 	{
 		blinker.transform.localScale = blinker.transform.localScale *1.1f;
-		var value = 1.0f;
-		var time = 0.5f;
-		StartCoroutine (FadeTo (value,time,blinker));
+		StartCoroutine (FadeTo (1.0f,0.5f,blinker));
 		StartCoroutine (hideFieldAfterDelay ());
 	}
 

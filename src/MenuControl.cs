@@ -89,7 +89,7 @@ public class MenuControl : MonoBehaviour {
 			i += 25;
 		}
 		print ("c" + i);
-		return (int)Mathf.Floor (i/25);
+		return i/25;
 	}
 	
 	private void showNextButtons()
@@ -115,7 +115,7 @@ public class MenuControl : MonoBehaviour {
 		GameObject instance;
 		float step = 1.0f;
 		// Five columns, one unit apart, span 4 units centred on x = 0. Rows go down from y = 2.
-		float width = step * (float)(columns-1);
+		float width = step * (columns-1);
 		float height = 2.0f;
 		float beginX = -width/2;
 		int c = 0;
@@ -271,8 +271,7 @@ public class MenuControl : MonoBehaviour {
 	{
 		// Leaves time for the hide animation. 25 tiles at 0.01 s each plus the 0.5 s fade is about
 		// 0.75 s, then the scene loads.
-		float delay = 1.6f;
-		yield return new WaitForSeconds(delay);
+		yield return new WaitForSeconds(1.6f);
 		Application.LoadLevel (sceneName);
 	}
 

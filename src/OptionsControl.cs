@@ -181,8 +181,7 @@ public class OptionsControl : MonoBehaviour {
 	IEnumerator loadLevelAfterDelay (string sceneName)
 	{
 		// Gives the staggered hide animation time to finish before the scene changes.
-		float delay = 1.6f;
-		yield return new WaitForSeconds(delay);
+		yield return new WaitForSeconds(1.6f);
 		Application.LoadLevel (sceneName);
 	}
 

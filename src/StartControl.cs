@@ -313,9 +313,7 @@ public class StartControl : MonoBehaviour {
 		
 		// 1.6 s leaves time for the staggered hide. With 6 buttons, the last one starts hiding
 		// after 0.6 s.
-		float delay = 1.6f;
-		
-		yield return new WaitForSeconds(delay);
+		yield return new WaitForSeconds(1.6f);
 		
 		Application.LoadLevel(sceneName);
 	}

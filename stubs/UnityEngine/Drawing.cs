@@ -167,11 +167,6 @@ namespace UnityEngine
 		{
 			return a + (b - a) * Clamp01(t);
 		}
-
-		public static float Floor(float f)
-		{
-			return (float)Math.Floor(f);
-		}
 	}
 
 	public class AudioClip : Object
