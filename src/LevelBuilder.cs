@@ -18,7 +18,7 @@ public class LevelBuilder : MonoBehaviour {
 		GameObject shape;
 		GameObject fieldblock;
 		
-		LevelGenerator lvltest = new LevelGenerator ();
+		LevelGenerator generator = new LevelGenerator ();
 		//hoehe, weite, minSize, maxSizederShapes
 		int min = 4;
 		int max = 7;
@@ -30,20 +30,20 @@ public class LevelBuilder : MonoBehaviour {
 		if(levelnumber==-1){
 			PlayerPrefs.DeleteAll();
 			// A 5x3 field with shapes sized 4 to 7.
-			level = lvltest.createField (height,width,min,max);
+			level = generator.createField (height,width,min,max);
 		}else{
 			level = new LevelList().getLevelList()[levelnumber];
 		}
 		
 		//startposition
-		float positionY = -0.7f;
-		float positionZ = 3;
+		float positionX = -0.7f;
+		float positionY = 3;
 		switch (min) {
-		case 3 : positionY = -0.5f;break;
-		case 4 : positionY = -0.7f;break;
-		case 5 : positionY = -0.9f;break;
-		case 6 : positionY = - 1.2f;break;
-		case 7 : positionY = -1.4f;break;
+		case 3 : positionX = -0.5f;break;
+		case 4 : positionX = -0.7f;break;
+		case 5 : positionX = -0.9f;break;
+		case 6 : positionX = - 1.2f;break;
+		case 7 : positionX = -1.4f;break;
 		}
 		
 		float blockWidth = 0.5f;
@@ -51,20 +51,20 @@ public class LevelBuilder : MonoBehaviour {
 		float maxX = (level.GetLength (1) - 1) * blockWidth;
 		// Overrides the min-based value so the grid is centred horizontally: with 3 columns, maxX
 		// is 1 and the first column sits at x = -0.5.
-		positionY = -maxX / 2;
+		positionX = -maxX / 2;
 		
 		for (int i = 0; i < level.GetLength (0); i++) {
 			for (int j = 0; j < level.GetLength (1); j++){
 				int colorOfItem = level[i,j];
-				FragmentScript sS = fragment.GetComponent<FragmentScript>();
+				FragmentScript fragmentScript = fragment.GetComponent<FragmentScript>();
 				// Colour is set on the prefab before Instantiate, so the copy takes that piece's
 				// colour; values must stay within 0..15.
-				sS.color = colors[colorOfItem];
-				shape = (GameObject)Instantiate(fragment,new Vector2(j*blockWidth +positionY,-i*blockWidth + positionZ),Quaternion.identity);
+				fragmentScript.color = colors[colorOfItem];
+				shape = (GameObject)Instantiate(fragment,new Vector2(j*blockWidth +positionX,-i*blockWidth + positionY),Quaternion.identity);
 				// The tag groups every cell with the same value into one draggable shape.
 				shape.tag = "shape"+colorOfItem;
-				fieldblock = (GameObject)Instantiate(field,new Vector2(j*blockWidth + positionY,-i*blockWidth + positionZ),Quaternion.identity);
-				sS.color = new Color32(225, 225, 225, 255);
+				fieldblock = (GameObject)Instantiate(field,new Vector2(j*blockWidth + positionX,-i*blockWidth + positionY),Quaternion.identity);
+				fragmentScript.color = new Color32(225, 225, 225, 255);
 				fieldblock.transform.Find("block").GetComponent<SpriteRenderer>().sortingOrder = -1000;
 			}
 		}
