@@ -13,9 +13,9 @@ public class MenuControl : MonoBehaviour {
 	private int unlockedLevels;
 	private int currentPage = -1;
 	/// <summary>
-	/// This is the highest page index, not a count. Pages run 0..15, shown as 1/16..16/16.
+	/// Pages run 0..15, shown as 1/16..16/16.
 	/// </summary>
-	private int maxPages = 15;
+	private int lastPage = 15;
 	private int columns = 5;
 	private int rows = 5; 
 	private GameObject pageText;
@@ -143,7 +143,7 @@ public class MenuControl : MonoBehaviour {
 		// Paging wraps around: going past page 15 returns to 0, and going back from 0 jumps to 15.
 		if (goToNext) {
 			currentPage++;
-			if (currentPage > maxPages)
+			if (currentPage > lastPage)
 			{
 				currentPage = 0;
 			}
@@ -151,10 +151,10 @@ public class MenuControl : MonoBehaviour {
 			currentPage--;
 			if (currentPage < 0)
 			{
-				currentPage = maxPages;
+				currentPage = lastPage;
 			}
 		}
-		pageText.transform.GetComponent<TextMesh> ().text = "" + (currentPage+1) + "/" + (maxPages+1);
+		pageText.transform.GetComponent<TextMesh> ().text = "" + (currentPage+1) + "/" + (lastPage+1);
 
 		// Tiles are numbered from one past the levels on earlier pages. Page 2 shows levels
 		// 51..75.
