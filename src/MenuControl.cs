@@ -95,11 +95,11 @@ public class MenuControl : MonoBehaviour {
 	private void showNextButtons()
 	{
 		GameObject hideBlock = GameObject.Find ("hideBlock");
-		hideBlock.GetComponent<LevelSelectScript> ().color = new Color (255f / (255f), 255f / (255f), 255f/(255f),255f/255f);
+		hideBlock.GetComponent<LevelSelectScript> ().color = Color.white;
 		hideBlock.GetComponent<LevelSelectScript>().spawn();
 
 		GameObject hideBlock1 = GameObject.Find ("hideBlock1");
-		hideBlock1.GetComponent<LevelSelectScript> ().color = new Color (255f / (255f), 255f / (255f), 255f/(255f),255f/255f);
+		hideBlock1.GetComponent<LevelSelectScript> ().color = Color.white;
 		hideBlock1.GetComponent<LevelSelectScript>().spawn();
 
 		GameObject nextButton = GameObject.Find ("next");
